@@ -84,9 +84,9 @@ public class SQLiteDAO : MonoBehaviour
 			proc_spell = dataReader.GetInt16 (0);
 			chance = dataReader.GetInt16 (1);
 			spell_to_proc = dataReader.GetInt16 (2);
-			spell_proc_attr = dataReader.GetInt16 (3);
-			// Most seeded rows have NULL here, and reading them through GetInt16 throws.
-			alternative_spell	= dataReader.GetInt16 (4);
+			// A NULL reads as 0: no attribute, no alternative spell.
+			spell_proc_attr = dataReader.IsDBNull (3) ? 0 : dataReader.GetInt16 (3);
+			alternative_spell	= dataReader.IsDBNull (4) ? 0 : dataReader.GetInt16 (4);
 			// The argument order differs from the SELECT order: alternative_spell comes before
 			// spell_proc_attr.
 			SpellProc sp = new SpellProc(proc_spell, chance, spell_to_proc, alternative_spell, spell_proc_attr);
