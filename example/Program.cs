@@ -177,11 +177,11 @@ public class GameScene
 			string.Join (", ", music.played.ConvertAll (clip => clip.name)), Application.loadedLevelName);
 	}
 
-	static string text(GameObject panel, string path){
+	public static string text(GameObject panel, string path){
 		return ((Text)child (panel, path).GetComponent ("Text")).text;
 	}
 
-	static Image image(GameObject panel, string path){
+	public static Image image(GameObject panel, string path){
 		return (Image)child (panel, path).GetComponent ("Image");
 	}
 }

@@ -2,7 +2,6 @@ using System.IO;
 using System.Linq;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in and the databases are shared, so the tests run one at a time.
@@ -19,14 +18,6 @@ public class GameTests
 		return scene;
 	}
 
-	static string text(GameScene scene, int player, string path){
-		return ((Text)GameScene.child (scene.panels [player], path).GetComponent ("Text")).text;
-	}
-
-	static Image image(GameScene scene, int player, string path){
-		return (Image)GameScene.child (scene.panels [player], path).GetComponent ("Image");
-	}
-
 	static string tooltip(GameObject button){
 		return ((Tooltip)button.GetComponent ("Tooltip")).toolTipText;
 	}
@@ -41,8 +32,8 @@ public class GameTests
 		for (int i = 0; i < 4; i++) {
 			Assert.Equal (professions [i], scene.players [i].professione.name);
 			Assert.Equal ((Constants.SkillArea)i, scene.players [i].professione.area);
-			Assert.Equal (scene.players [i].name, text (scene, i, "Name/Text"));
-			Assert.Equal (scene.players [i].rendimento + "%", text (scene, i, "Produttivita/Text"));
+			Assert.Equal (scene.players [i].name, GameScene.text (scene.panels [i], "Name/Text"));
+			Assert.Equal (scene.players [i].rendimento + "%", GameScene.text (scene.panels [i], "Produttivita/Text"));
 		}
 		Assert.Equal ("Caffè", new SQLiteDAO ().getSpell (2).name);
 		Assert.Equal (new[] { "loop", "theme" }, scene.music.played.Select (clip => clip.name));
@@ -70,19 +61,19 @@ public class GameTests
 		scene.deliver ("cast 0 0");
 		new SpellController ().castSpell (scene.players [0], 3);
 		Engine.Step (1);
-		Assert.Equal ("skills/103", image (scene, 0, "Skill").sprite.name);
-		Assert.Equal ("auras/2", image (scene, 0, "Buff").sprite.name);
+		Assert.Equal ("skills/103", GameScene.image (scene.panels [0], "Skill").sprite.name);
+		Assert.Equal ("auras/2", GameScene.image (scene.panels [0], "Buff").sprite.name);
 		Assert.Equal ("La tua produttività aumenta del 20 %", tooltip (GameScene.child (scene.panels [0], "Buff")));
-		Assert.Equal ("auras/3", image (scene, 0, "Debuff").sprite.name);
+		Assert.Equal ("auras/3", GameScene.image (scene.panels [0], "Debuff").sprite.name);
 		Assert.StartsWith ("E adesso cosa faccio?", tooltip (GameScene.child (scene.panels [0], "Debuff")));
 		// Confusione lasts 90 seconds and Caffè 120: each falls back to the default icon as it ends.
 		Engine.Step (88);
-		Assert.Equal ("auras/3", image (scene, 0, "Debuff").sprite.name);
+		Assert.Equal ("auras/3", GameScene.image (scene.panels [0], "Debuff").sprite.name);
 		Engine.Step (1);
-		Assert.Equal ("button", image (scene, 0, "Debuff").sprite.name);
-		Assert.Equal ("auras/2", image (scene, 0, "Buff").sprite.name);
+		Assert.Equal ("button", GameScene.image (scene.panels [0], "Debuff").sprite.name);
+		Assert.Equal ("auras/2", GameScene.image (scene.panels [0], "Buff").sprite.name);
 		Engine.Step (30);
-		Assert.Equal ("button", image (scene, 0, "Buff").sprite.name);
+		Assert.Equal ("button", GameScene.image (scene.panels [0], "Buff").sprite.name);
 	}
 
 	[Fact]
@@ -166,7 +157,7 @@ public class GameTests
 		Assert.Equal ("Sound", scene.players [2].professione.name);
 		Assert.Equal (Constants.SkillArea.AREA_ARTIST, scene.players [2].professioneOriginale.area);
 		Engine.Step (1);
-		Assert.Equal ("skills/104", image (scene, 2, "Skill").sprite.name);
+		Assert.Equal ("skills/104", GameScene.image (scene.panels [2], "Skill").sprite.name);
 	}
 
 	[Fact]
