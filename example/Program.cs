@@ -165,9 +165,9 @@ public class GameScene
 			Console.WriteLine ("{0} [{1}] {2}; buff [{3}]; debuff [{4}]; action bar {5}{6}", text (panel, "Name/Text"), image (panel, "Skill").sprite?.name,
 				text (panel, "Produttivita/Text"), image (panel, "Buff").sprite?.name, image (panel, "Debuff").sprite?.name, bar.activeSelf ? "shown" : "hidden", spells);
 			foreach (string aura in new[] { "Buff", "Debuff" }) {
-				string tooltip = ((Tooltip)child (panel, aura).GetComponent ("Tooltip")).toolTipText;
-				if (tooltip != null)
-					Console.WriteLine ("  {0} tooltip: {1}", aura, tooltip);
+				string auraTooltip = tooltip (child (panel, aura));
+				if (auraTooltip != null)
+					Console.WriteLine ("  {0} tooltip: {1}", aura, auraTooltip);
 			}
 		}
 		Console.WriteLine ("progress: coding {0:0.00} design {1:0.00} artist {2:0.00} sound {3:0.00}", progressBars.ProgressBarCoding.fillAmount,
@@ -183,6 +183,10 @@ public class GameScene
 
 	public static Image image(GameObject panel, string path){
 		return (Image)child (panel, path).GetComponent ("Image");
+	}
+
+	public static string tooltip(GameObject button){
+		return ((Tooltip)button.GetComponent ("Tooltip")).toolTipText;
 	}
 }
 

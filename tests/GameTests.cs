@@ -18,10 +18,6 @@ public class GameTests
 		return scene;
 	}
 
-	static string tooltip(GameObject button){
-		return ((Tooltip)button.GetComponent ("Tooltip")).toolTipText;
-	}
-
 	[Fact]
 	public void startSeedsTheTablesAndShowsThePlayers(){
 		File.Delete ("Skill.db");
@@ -63,9 +59,9 @@ public class GameTests
 		Engine.Step (1);
 		Assert.Equal ("skills/103", GameScene.image (scene.panels [0], "Skill").sprite.name);
 		Assert.Equal ("auras/2", GameScene.image (scene.panels [0], "Buff").sprite.name);
-		Assert.Equal ("La tua produttività aumenta del 20 %", tooltip (GameScene.child (scene.panels [0], "Buff")));
+		Assert.Equal ("La tua produttività aumenta del 20 %", GameScene.tooltip (GameScene.child (scene.panels [0], "Buff")));
 		Assert.Equal ("auras/3", GameScene.image (scene.panels [0], "Debuff").sprite.name);
-		Assert.StartsWith ("E adesso cosa faccio?", tooltip (GameScene.child (scene.panels [0], "Debuff")));
+		Assert.StartsWith ("E adesso cosa faccio?", GameScene.tooltip (GameScene.child (scene.panels [0], "Debuff")));
 		// Confusione lasts 90 seconds and Caffè 120: each falls back to the default icon as it ends.
 		Engine.Step (88);
 		Assert.Equal ("auras/3", GameScene.image (scene.panels [0], "Debuff").sprite.name);
@@ -83,7 +79,7 @@ public class GameTests
 		ActionBarElement element = (ActionBarElement)button.GetComponent ("ActionBarElement");
 		Assert.Equal ("Modelli 5d", element.name);
 		Assert.Equal (0, element.imageId);
-		Assert.StartsWith ("Hai scoperto una nuova tecnologia", tooltip (button));
+		Assert.StartsWith ("Hai scoperto una nuova tecnologia", GameScene.tooltip (button));
 	}
 
 	[Fact]
