@@ -3,7 +3,8 @@ using System.Data;
 using Mono.Data.SqliteClient;
 
 /// <summary>
-/// Each instance opens its own connection to Skill.db. The connection is never closed here.
+/// Each instance opens its own connection to Skill.db; Start closes it and opens another, which is
+/// never closed here.
 /// </summary>
 public class ProfessioniDAO : MonoBehaviour {
 
@@ -37,6 +38,7 @@ public class ProfessioniDAO : MonoBehaviour {
 			int iconId = dataReader.GetInt16 (3);
 			professione = new Professione(nome,descrizione,area,iconId);
 		}
+		dataReader.Close ();
 		return professione;
 	}
 	
@@ -45,6 +47,7 @@ public class ProfessioniDAO : MonoBehaviour {
 	/// previous rows.
 	/// </summary>
 	void Start () {
+		connecton.Close ();
 		connecton = new SqliteConnection (_constr);
 		//Apro la connessione
 		connecton.Open ();

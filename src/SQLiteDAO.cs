@@ -41,6 +41,7 @@ public class SQLiteDAO : MonoBehaviour
 			int points = dataReader.GetInt16 (7);
 			spell =new Spell(id, imageId, name, description,  duration,  effect,  spell_attr, points);
 		}
+		dataReader.Close ();
 		return spell;
 	}
 	
@@ -66,6 +67,7 @@ public class SQLiteDAO : MonoBehaviour
 			spell =new Spell(id, imageId, name, description,  duration,  effect,  spell_attr, points);
 			spells.Add (spell);
 		}
+		dataReader.Close ();
 		
 		return spells;
 	}
@@ -92,10 +94,12 @@ public class SQLiteDAO : MonoBehaviour
 			SpellProc sp = new SpellProc(proc_spell, chance, spell_to_proc, alternative_spell, spell_proc_attr);
 			spells_proc.Add(sp);
 		}
+		dataReader.Close ();
 		return spells_proc;
 	}
 	
 	void Start() {
+		connecton.Close ();
 		connecton = new SqliteConnection (_constr);
 		//Apro la connessione
 		connecton.Open ();

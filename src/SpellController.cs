@@ -61,9 +61,8 @@ public class SpellController
 		if (spellsProc.Count > 0) {
 			for(int i=0; i<spellsProc.Count; i++){
 				SpellProc spelleffect = (SpellProc)spellsProc[i];
-				// Random.Range(0, 100) gives 0–99 and the test uses <=, so the real chance is
-				// chance + 1 percent. For example, 25 gives 26%.
-				if(UnityEngine.Random.Range(0, 100) <= spelleffect.chance){
+				// Random.Range(0, 100) gives 0–99, so a chance of 25 procs 25% of casts.
+				if(UnityEngine.Random.Range(0, 100) < spelleffect.chance){
 					// Procs call castSpell recursively; a cycle of proc rows would never end.
 					castSpell(player, spelleffect.spell_to_proc);
 				}

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds one spell_proc row. It is created with new, not attached to a GameObject.
 /// </summary>
-public class SpellProc : MonoBehaviour {
+public class SpellProc {
 	public int procSpell;
 	public int chance;
 	public int spell_to_proc;
