@@ -8,7 +8,7 @@ using Mono.Data.SqliteClient;
 /// </summary>
 public class ProfessioniDAO : MonoBehaviour {
 
-	private IDbConnection connecton;
+	private IDbConnection connection;
 	private IDbCommand command;
 	private IDataReader dataReader;
 
@@ -18,10 +18,10 @@ public class ProfessioniDAO : MonoBehaviour {
 	private string _constr = "URI=file:Skill.db";
 
 	public ProfessioniDAO(){
-		connecton = new SqliteConnection (_constr);
+		connection = new SqliteConnection (_constr);
 		//Apro la connessione
-		connecton.Open ();
-		command = connecton.CreateCommand ();
+		connection.Open ();
+		command = connection.CreateCommand ();
 	}
 	
 	/// <summary>
@@ -47,11 +47,11 @@ public class ProfessioniDAO : MonoBehaviour {
 	/// previous rows.
 	/// </summary>
 	void Start () {
-		connecton.Close ();
-		connecton = new SqliteConnection (_constr);
+		connection.Close ();
+		connection = new SqliteConnection (_constr);
 		//Apro la connessione
-		connecton.Open ();
-		command = connecton.CreateCommand ();
+		connection.Open ();
+		command = connection.CreateCommand ();
 		command.CommandText = "DROP TABLE IF EXISTS `skills`;";
 		command.ExecuteNonQuery ();
 

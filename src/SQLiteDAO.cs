@@ -10,16 +10,16 @@ using Mono.Data.SqliteClient;
 public class SQLiteDAO : MonoBehaviour
 {
 
-	private IDbConnection connecton;
+	private IDbConnection connection;
 	private IDbCommand command;
 	private IDataReader dataReader;
 	private string _constr = "URI=file:Spell.db";
 
 	public SQLiteDAO(){
-		connecton = new SqliteConnection (_constr);
+		connection = new SqliteConnection (_constr);
 		//Apro la connessione
-		connecton.Open ();
-		command = connecton.CreateCommand ();
+		connection.Open ();
+		command = connection.CreateCommand ();
 	}
 
 	/// <param name="spellId">Spell identifier.</param>
@@ -99,11 +99,11 @@ public class SQLiteDAO : MonoBehaviour
 	}
 	
 	void Start() {
-		connecton.Close ();
-		connecton = new SqliteConnection (_constr);
+		connection.Close ();
+		connection = new SqliteConnection (_constr);
 		//Apro la connessione
-		connecton.Open ();
-		command = connecton.CreateCommand ();
+		connection.Open ();
+		command = connection.CreateCommand ();
 		command.CommandText = "DROP TABLE IF EXISTS `spells`;";
 		command.ExecuteNonQuery ();
 
