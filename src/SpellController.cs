@@ -60,14 +60,14 @@ public class SpellController
 
 		if (spellsProc.Count > 0) {
 			for(int i=0; i<spellsProc.Count; i++){
-				SpellProc spelleffect = (SpellProc)spellsProc[i];
+				SpellProc spellProc = (SpellProc)spellsProc[i];
 				// Random.Range(0, 100) gives 0–99, so a chance of 25 procs 25% of casts.
-				if(UnityEngine.Random.Range(0, 100) < spelleffect.chance){
+				if(UnityEngine.Random.Range(0, 100) < spellProc.chance){
 					// Procs call castSpell recursively; a cycle of proc rows would never end.
-					castSpell(player, spelleffect.spell_to_proc);
+					castSpell(player, spellProc.spell_to_proc);
 				}
-				else if(spelleffect.spell_attr == SPELL_EFFECT_ALWAYS_PROC){
-					castSpell(player, spelleffect.alternative_spell);
+				else if(spellProc.spell_attr == SPELL_EFFECT_ALWAYS_PROC){
+					castSpell(player, spellProc.alternative_spell);
 				}
 			}
 		}
