@@ -28,8 +28,7 @@ public class GameController : MonoBehaviour
 		CurrentCoding=0;
 		
 		for ( int i = 0; i < players.Length; i++){
-			GameObject temp = players[i];
-			temp.SendMessage("reset");
+			players[i].SendMessage("reset");
 		}
 	}
 

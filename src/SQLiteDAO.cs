@@ -91,8 +91,7 @@ public class SQLiteDAO : MonoBehaviour
 			alternative_spell	= dataReader.IsDBNull (4) ? 0 : dataReader.GetInt16 (4);
 			// The argument order differs from the SELECT order: alternative_spell comes before
 			// spell_proc_attr.
-			SpellProc sp = new SpellProc(proc_spell, chance, spell_to_proc, alternative_spell, spell_proc_attr);
-			spells_proc.Add(sp);
+			spells_proc.Add(new SpellProc(proc_spell, chance, spell_to_proc, alternative_spell, spell_proc_attr));
 		}
 		dataReader.Close ();
 		return spells_proc;
